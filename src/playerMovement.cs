@@ -47,10 +47,8 @@ void Update () {
 			Cursor.visible = true; // a backup if the pause manager doesn't work, 
 								   //gives back the cursor, thus it is a supporting operating call. 
 		}
-		// breadbullet is the prefab field, not the thrown copies, so those copies stay in the
-		// scene.
 		if (Input.GetKeyDown("b")) {
-		Destroy(breadbullet); // If they stab an arrow or chair into a huge pile of breadbullets, 
+		foreach (GameObject thrown in GameObject.FindGameObjectsWithTag("Bread")) Destroy(thrown); // If they stab an arrow or chair into a huge pile of breadbullets, 
 							  // This will reset the field of bread before a crash. 
 		}
 
