@@ -43,9 +43,7 @@ public class navWaddle : MonoBehaviour {
     void Update() {
         //Sets the animator to walk if the duck is walking, otherwise if is not moving, then it is forced idle.
         remaingingDistance = Mathf.Abs(transform.position.x - agent.destination.x);
-        // Only x is compared, and only exact zero counts as arrived, so a duck that stops a little
-        // off in x never goes idle.
-        if (remaingingDistance == 0 && Delay == false) { // This is important! 
+        if (remaingingDistance <= stopDistanceProportion && Delay == false) { // This is important! 
             Debug.Log("rDistance :" + remaingingDistance);
             NOMORE = true; // then there is a point where it is not moving into another while loop, waiting for a delay, before doing the other while loop
             Delay = true; // This while loop that checks for Delay, allows the ducks to idly wait before returning noms. It has been ducking delayed.
@@ -71,9 +69,8 @@ public class navWaddle : MonoBehaviour {
         Delay = false; // then the waiting delay is over and resumes.
 
         animator.SetFloat("Speed", 1); // walk anims.
-        // The sphere includes y, so with radius 100 a target can sit up to 100 above or below the
-        // duck.
-        randomPosition = Random.insideUnitSphere * walkRadius; // sets it in a circle
+        randomPosition = transform.position + Random.insideUnitSphere * walkRadius; // sets it in a circle
+        NavMesh.SamplePosition(randomPosition, out hit, walkRadius, 1); randomPosition = hit.position; // clamps it onto the navmesh
         // DestinationPoint must be assigned or this throws before the agent gets its destination.
         DestinationPoint.transform.position = randomPosition; // debugging set of where the ducks are going
         agent.SetDestination(randomPosition); // Then it resumes its walking.
@@ -107,9 +104,7 @@ public class navWaddle : MonoBehaviour {
                 // goes for bread.
                 NOMORE = false;
                 Delay = false;
-                // Uses the distance worked out this frame, so eating only happens once the duck's
-                // x already equals the target's x.
-                if (breadMove.velocity.magnitude <= 0.1 && remaingingDistance == 0) { // If the bread has stopped moving and both of the YesNo agree.
+                if (breadMove.velocity.magnitude <= 0.1 && remaingingDistance <= stopDistanceProportion) { // If the bread has stopped moving and both of the YesNo agree.
                     Debug.Log("Bread Eattin!");
                     Object.Destroy(bread.gameObject); // NOOM. 
                     NomNom = false;

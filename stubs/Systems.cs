@@ -127,5 +127,12 @@ namespace UnityEngine.AI {
 		}
 	}
 
-	public struct NavMeshHit { }
+	public static class NavMesh {
+		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask) {
+			hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0, sourcePosition.z) };
+			return Mathf.Abs(sourcePosition.y) <= maxDistance;
+		}
+	}
+
+	public struct NavMeshHit { public Vector3 position; }
 }

@@ -133,10 +133,13 @@ public class Jobs {
 		Until(() => Speed == 1);
 		Assert.InRange(Time.time, 5.1f, 14.3f);
 		var marker = park.waddle.DestinationPoint.transform.position;
+		Assert.Equal(0, marker.y);
+		Assert.InRange((marker - park.duck.transform.position).magnitude, 0, 5);
 		Until(() => Speed == 0);
+		var arrived = Time.time;
+		Frames(15);
 		Assert.Equal(marker.x, park.duck.transform.position.x);
 		Assert.Equal(marker.z, park.duck.transform.position.z);
-		var arrived = Time.time;
 		Until(() => Speed == 1);
 		Assert.InRange(Time.time - arrived, 4.9f, 14.1f);
 	}
