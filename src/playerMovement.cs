@@ -23,10 +23,10 @@ void Update () {
 		//moves character
 		frontBack = Input.GetAxis ("Vertical") * speed;
 		leftRight = Input.GetAxis ("Horizontal") * speed;
-		Vector3 speeeed = new Vector3 (leftRight, 0, frontBack);
+		Vector3 movement = new Vector3 (leftRight, 0, frontBack);
 		// Rotates the input into the player's facing, so forward follows where the body turns.
-		speeeed = transform.rotation * speeeed;
-		player.Move (speeeed * Time.deltaTime);
+		movement = transform.rotation * movement;
+		player.Move (movement * Time.deltaTime);
 		//sets mouse controll
 		rotX = Input.GetAxis ("Mouse X") * sensitivity;
 		rotY = Input.GetAxis ("Mouse Y") * sensitivity;
@@ -36,10 +36,10 @@ void Update () {
 		if (Input.GetMouseButtonDown (0)) { //mouse left press
 			// Spawned at the bread transform and facing its way, so the throw follows the camera's
 			// aim.
-			GameObject SHMOOOZ = (GameObject)Instantiate (breadbullet, bread.position, bread.rotation); 
+			GameObject thrownBread = (GameObject)Instantiate (breadbullet, bread.position, bread.rotation); 
 			// AddForce uses the default force mode, so shootforce scales with the bread
 			// Rigidbody's mass.
-			SHMOOOZ.GetComponent<Rigidbody> ().AddForce (bread.forward * shootforce); // very basic shooting, but someone seemed really upset that 
+			thrownBread.GetComponent<Rigidbody> ().AddForce (bread.forward * shootforce); // very basic shooting, but someone seemed really upset that 
 																					// I wasn't throwing the code intensive shooting into the game. 
 		}
 		//Some supporting calls
