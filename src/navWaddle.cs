@@ -19,7 +19,7 @@ public class navWaddle : MonoBehaviour {
     public ParticleSystem Hearts; // Particle system that is called upon when the agent eats the bread.
     Vector3 destinationPosition;
     public bool NomNom;
-    bool YesNo;
+    bool willEat;
 
 
     public Vector3 BreadNoms = new Vector3 (0.2f, 0.2f, 0.2f); // This is the bread filter/clamp. Reasoning is that will it go 
@@ -83,10 +83,10 @@ public class navWaddle : MonoBehaviour {
             // A duck decides on entry whether to eat; about 45% of entries say yes.
             if (Random.value >= 0.55) { // There is a random chance that the ducks won't eat the bread. 
                 Debug.Log("Bread Yes!");
-                YesNo = true;
+                willEat = true;
             } else {
                 Debug.Log("Bread No!");
-                YesNo = false;
+                willEat = false;
             }
         }
     }
@@ -96,7 +96,7 @@ public class navWaddle : MonoBehaviour {
             Rigidbody breadMove = bread.GetComponent<Rigidbody>();
             // Bread must be nearly at rest, 0.1 or less, before the duck heads for it; the bread
             // needs a Rigidbody.
-            if (breadMove.velocity.magnitude <= 0.1 && YesNo == true) {
+            if (breadMove.velocity.magnitude <= 0.1 && willEat == true) {
                 agent.SetDestination(bread.transform.position + BreadNoms);
                 remaingingDistance = Mathf.Abs(transform.position.x - agent.destination.x);
                 animator.SetFloat("Speed", 1); // Another backup that makes sure the ducks walk because sometimes they stand still if it hits two breads.
@@ -104,19 +104,19 @@ public class navWaddle : MonoBehaviour {
                 // goes for bread.
                 NOMORE = false;
                 Delay = false;
-                if (breadMove.velocity.magnitude <= 0.1 && remaingingDistance <= stopDistanceProportion) { // If the bread has stopped moving and both of the YesNo agree.
+                if (breadMove.velocity.magnitude <= 0.1 && remaingingDistance <= stopDistanceProportion) { // If the bread has stopped moving and willEat agrees.
                     Debug.Log("Bread Eattin!");
                     Object.Destroy(bread.gameObject); // NOOM. 
                     NomNom = false;
                     // This toggles rather than starts, so every second meal stops hearts that are
                     // still playing.
-                    TogglePartcle(); // Ability for noms being yummy too. This calls the function below to do such a thing.
+                    ToggleParticle(); // Ability for noms being yummy too. This calls the function below to do such a thing.
                 }
             }
         }
     }
 
-    void TogglePartcle() {
+    void ToggleParticle() {
         if (Hearts.isPlaying) { // when the particles are playable
             Hearts.Stop(); // they will stop the next time this is called because if statement
         } else {
